@@ -1,6 +1,10 @@
 using UnityEngine;
 
 public partial class BuyBtn : MonoBehaviour {
+    public string IapID;
+    public string ObjName;
+    public string FunName;
+    public string ValName;
 
     public void OnClick()
     {
