@@ -9,7 +9,6 @@ using UnityEngine.UI;
 public class Scene
 {
     public GameObject board;
-    public GameObject lobby;
     public BuyBtn buyBtn;
     public GameObject panel;
 
@@ -39,8 +38,7 @@ public class Scene
         game.spx_suiji.gameObject.SetActive(false);
         scene.board.AddComponent<DragMapControl>().mCamera = camera;
 
-        scene.lobby = new GameObject("lobby");
-        LobbyControl lobbyControl = scene.lobby.AddComponent<LobbyControl>();
+        LobbyControl lobbyControl = new GameObject("lobby").AddComponent<LobbyControl>();
         lobbyControl.go_unlockCustom = new GameObject("unlockCustom");
         lobbyControl.go_ads = new GameObject[] { new GameObject("ads") };
 

@@ -50,10 +50,15 @@ namespace UnityEngine
         /// </summary>
         public static bool RunUntilIdle(int maxFrames = 100000)
         {
-            for (int i = 0; i < maxFrames && starts.Count + tweens.Count + coroutines.Count > 0; i++)
+            for (int i = 0; i < maxFrames && !idle(); i++)
             {
                 Step();
             }
+            return idle();
+        }
+
+        static bool idle()
+        {
             return starts.Count + tweens.Count + coroutines.Count == 0;
         }
     }
