@@ -88,7 +88,8 @@ public class GameTests
 
     /// <summary>
     /// Lands on the card cell with many seeds, each on a new game, until every card has shown; the
-    /// lander's money and the pot change as the card shown says. Player 1 owns 2 chapels and a center.
+    /// lander's money and the pot change as the card shown says. Player 1 owns 2 chapels and a center;
+    /// player 4 is out.
     /// Then a held out-of-prison card is not drawn again.
     /// </summary>
     void assertCards(int cellIndex, string deck, int[] moneyByCard, int[] potByCard, int outPrsionCard)
@@ -104,6 +105,7 @@ public class GameTests
             chapels.bean.buildLv = 2;
             center.bean.buildLv = 4;
             GameControl.instance.playerList[0].haveCardsList.AddRange(new[] { chapels, center });
+            GameControl.instance.playerList[3].isOut = true;
             Random.InitState(seed);
             PlayerControl player = land(0, cellIndex);
             string card = GameControl.instance.spx_suiji.sprite.name;
@@ -134,14 +136,14 @@ public class GameTests
     [Fact]
     public void Providence_AppliesTheCardShown()
     {
-        assertCards(7, "providence", new[] { 50, -150, 0, -150, 400, -15, 150, 0 },
+        assertCards(7, "providence", new[] { 50, -100, 0, -150, 400, -15, 150, 0 },
             new[] { 0, 0, 0, 150, 0, 15, 0, 0 }, 2);
     }
 
     [Fact]
     public void Storehouse_AppliesTheCardShown()
     {
-        assertCards(2, "storehouse", new[] { -180, 0, 400, 0, -100, -25, 20, -50, 100, -100, 150, -45, 100, 100, 10 },
+        assertCards(2, "storehouse", new[] { -180, 0, 400, 0, -100, -25, 20, -50, 100, -100, 100, -45, 100, 100, 10 },
             new[] { 180, 0, 0, 0, 100, 25, 0, 50, 0, 100, 0, 45, 0, 0, 0 }, 1);
     }
 
@@ -243,6 +245,11 @@ public class GameTests
         temple.reset();
         Assert.Equal(-1, temple.bean.forWho);
         Assert.False(temple.spx_color.gameObject.activeSelf || temple.build_big.activeSelf);
+
+        CellControl gray = game.cellControlList[5];
+        gray.setData(2);
+        gray.reset();
+        Assert.False(gray.spx_color.gameObject.activeSelf);
     }
 
     [Fact]

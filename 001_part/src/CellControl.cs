@@ -99,13 +99,17 @@ public class CellControl : MonoBehaviour
 
     public void reset()
     {
-        // The bean is cleared on every cell type. Only the visuals are limited to build cells.
+        // The bean is cleared on every cell type. The colour sprite is hidden on build, gray and
+        // yellow cells; the buildings are limited to build cells.
         bean.reset();
+        if (spx_color != null)
+        {
+            spx_color.gameObject.SetActive(false);
+        }
         if (spx == null)
         {
             return;
         }
-        spx_color.gameObject.SetActive(false);
         build_1.SetActive(bean.buildLv >= 1 && bean.buildLv != 4);
         build_2.SetActive(bean.buildLv >= 2 && bean.buildLv != 4);
         build_3.SetActive(bean.buildLv >= 3 && bean.buildLv != 4);
@@ -377,10 +381,10 @@ public class CellControl : MonoBehaviour
                         break;
                     case 10:
                         _addMoney = 0;
-                        // Every player other than the current one pays 50, with no check of isOut.
+                        // Every player other than the current one pays 50. Eliminated players are skipped.
                         for (int i = 0; i < GameControl.instance.playerList.Count; i++)
                         {
-                            if (i != GameControl.playerIndex)
+                            if (i != GameControl.playerIndex && !GameControl.instance.playerList[i].isOut)
                             {
                                 GameControl.instance.playerList[i].money -= 50;
                                 _addMoney += 50;
