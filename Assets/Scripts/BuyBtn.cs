@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class BuyBtn : MonoBehaviour {
+public class BuyBtn : MonoBehaviour {
     public string IapID;
     public string ObjName;
     public string FunName;
