@@ -4,8 +4,8 @@ public class DragMapControl : MonoBehaviour
 {
     public Camera mCamera;
 
-    private Vector3 _cubePositionScreen;
-    private Vector3 _mousePositionScreen;
+    private Vector3 _mapPositionScreen;
+    private Vector3 _mousePositionWorld;
     private Vector3 _vec3Offset;
 
     void OnMouseDown()
@@ -15,11 +15,11 @@ public class DragMapControl : MonoBehaviour
         {
             return;
         }
-        _cubePositionScreen = mCamera.WorldToScreenPoint(transform.position);
+        _mapPositionScreen = mCamera.WorldToScreenPoint(transform.position);
         // This uses the object's own screen depth, so the mouse maps onto the object's plane. The
         // offset keeps the grabbed point under the cursor.
-        _mousePositionScreen = mCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, _cubePositionScreen.z));
-        _vec3Offset = transform.position - _mousePositionScreen;
+        _mousePositionWorld = mCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, _mapPositionScreen.z));
+        _vec3Offset = transform.position - _mousePositionWorld;
     }
     void OnMouseDrag()
     {
@@ -27,7 +27,7 @@ public class DragMapControl : MonoBehaviour
         {
             return;
         }
-        transform.position = mCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, _cubePositionScreen.z)) + _vec3Offset;
+        transform.position = mCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, _mapPositionScreen.z)) + _vec3Offset;
         // The map is clamped to within 10 units of the camera on x and 7 units on y.
         if (transform.position.x > mCamera.transform.position.x + 10)
         {
