@@ -44,12 +44,8 @@ public class MyTools
 	///按行分割
 	public static string[] splitTxt(string txt)
 	{
-		string[] result = null;
-
 		// Trimming first keeps a trailing newline from adding an empty last entry; splitting only
 		// on '\n' leaves '\r' on each line of a "\r\n" file.
-		result = txt.Trim().Split('\n'); //return的值
-
-		return (result); //返回语句
+		return txt.Trim().Split('\n'); //返回语句
 	}
 }
